@@ -33,7 +33,7 @@ namespace NumSection_Old
 				for(int i=0;i<strArray.Length;i++)
 				{
 					fName=strArray[i];//子目录名称：绝对路径
-					LastfolderName=fName.Substring(fName.LastIndexOf("\\")+1,fName.Length-fName.LastIndexOf("\\")-1);//获取不带路径的目录名称
+					LastfolderName=fName.Substring(fName.LastIndexOfAny(new char[] { '\\', '/' })+1,fName.Length-fName.LastIndexOfAny(new char[] { '\\', '/' })-1);//获取不带路径的目录名称
 					if(LastfolderName!="9999")//不过滤“分类”目录，将不带路径的目录保存到ArrayList
 						ListWeatherFolderNames.Add(LastfolderName);
 				}

@@ -75,7 +75,7 @@ namespace NumSection_Old
 			while(ieWaParams.MoveNext())
 			{
                 fileName = (string)ieWaParams.Current;
-                sLastFileName = fileName.Substring(fileName.LastIndexOf("\\") + 1, fileName.Length - fileName.LastIndexOf("\\") - 1);//从带路径的子文件名中取得不带路径的文件名
+                sLastFileName = fileName.Substring(fileName.LastIndexOfAny(new char[] { '\\', '/' }) + 1, fileName.Length - fileName.LastIndexOfAny(new char[] { '\\', '/' }) - 1);//从带路径的子文件名中取得不带路径的文件名
                 ListNoPathFileName.Add(sLastFileName);//将不带路径的子文件名保存到相应的ARRAYLIST
             }
             System.IDisposable disposable1 = ieWaParams as System.IDisposable;

@@ -34,7 +34,7 @@ namespace NumSection_Old
 				for(int i=0;i<strArray.Length;i++)
 				{
 					fName=strArray[i];//获取带路径的子目录名称
-					LastfolderName=fName.Substring(fName.LastIndexOf("\\")+1,fName.Length-fName.LastIndexOf("\\")-1);//获取不带路径的子目录名称
+					LastfolderName=fName.Substring(fName.LastIndexOfAny(new char[] { '\\', '/' })+1,fName.Length-fName.LastIndexOfAny(new char[] { '\\', '/' })-1);//获取不带路径的子目录名称
 					if(LastfolderName!="9999")//不过滤“分类”目录下的子目录
 					{
                         height = System.Convert.ToInt32(LastfolderName);//高度目录名称转为整形数据

@@ -274,7 +274,7 @@ namespace NumSection_Old
                                 {
                                     int iSite = split[0].IndexOf("/");
                                     int iLength = split[0].Length - iSite;
-                                    str3 = sFilename.Substring(0, sFilename.LastIndexOf("\\") + 1) + split[0].Substring(iSite, iLength);
+                                    str3 = sFilename.Substring(0, sFilename.LastIndexOfAny(new char[] { '\\', '/' }) + 1) + split[0].Substring(iSite, iLength);
                                 }
                                 catch
                                 {

@@ -582,9 +582,9 @@ namespace NumSection_Old
 						JWPoint point_1 = ((LayerJWPoints)ListValue[i]).getPoint(EP.X, EP.Y);
 						if (point != null && point_1 != null)
 						{
-							float newValue = (float)(Math.Abs((((PointF)ListPoints[j]).Y - point.Lat) / LatDistance) * point.Value + Math.Abs((((PointF)ListPoints[j]).Y - point_1.Lat) / LatDistance) * point_1.Value);
-							float newValueU = (float)(Math.Abs((((PointF)ListPoints[j]).Y - point.Lat) / LatDistance) * point.ValueU + Math.Abs((((PointF)ListPoints[j]).Y - point_1.Lat) / LatDistance) * point_1.ValueU);
-							float newValueV = (float)(Math.Abs((((PointF)ListPoints[j]).Y - point.Lat) / LatDistance) * point.ValueV + Math.Abs((((PointF)ListPoints[j]).Y - point_1.Lat) / LatDistance) * point_1.ValueV);
+							float newValue = (float)(Math.Abs((((PointF)ListPoints[j]).Y - point.Lat) / LatDistance) * point_1.Value + Math.Abs((((PointF)ListPoints[j]).Y - point_1.Lat) / LatDistance) * point.Value);
+							float newValueU = (float)(Math.Abs((((PointF)ListPoints[j]).Y - point.Lat) / LatDistance) * point_1.ValueU + Math.Abs((((PointF)ListPoints[j]).Y - point_1.Lat) / LatDistance) * point.ValueU);
+							float newValueV = (float)(Math.Abs((((PointF)ListPoints[j]).Y - point.Lat) / LatDistance) * point_1.ValueV + Math.Abs((((PointF)ListPoints[j]).Y - point_1.Lat) / LatDistance) * point.ValueV);
 							JWPoint newPoint = new JWPoint(((PointF)ListPoints[j]).X, ((PointF)ListPoints[j]).Y, point.height, point.time, newValue, newValueU, newValueV);//float height; JP_DateTime time;float v;float vu;float vv
 							ListSelectValuePoints.Add(newPoint);
 						}
@@ -621,9 +621,9 @@ namespace NumSection_Old
 
 						if (point != null && point_1 != null)
 						{
-							float newValue = (float)(Math.Abs((((PointF)ListPoints[j]).X - point.Lon) / LonDistance) * point.Value + Math.Abs((((PointF)ListPoints[j]).X - point_1.Lon) / LonDistance) * point_1.Value);
-							float newValueU = (float)(Math.Abs((((PointF)ListPoints[j]).X - point.Lon) / LonDistance) * point.ValueU + Math.Abs((((PointF)ListPoints[j]).X - point_1.Lon) / LonDistance) * point_1.ValueU);
-							float newValueV = (float)(Math.Abs((((PointF)ListPoints[j]).X - point.Lon) / LonDistance) * point.ValueV + Math.Abs((((PointF)ListPoints[j]).X - point_1.Lon) / LonDistance) * point_1.ValueV);
+							float newValue = (float)(Math.Abs((((PointF)ListPoints[j]).X - point.Lon) / LonDistance) * point_1.Value + Math.Abs((((PointF)ListPoints[j]).X - point_1.Lon) / LonDistance) * point.Value);
+							float newValueU = (float)(Math.Abs((((PointF)ListPoints[j]).X - point.Lon) / LonDistance) * point_1.ValueU + Math.Abs((((PointF)ListPoints[j]).X - point_1.Lon) / LonDistance) * point.ValueU);
+							float newValueV = (float)(Math.Abs((((PointF)ListPoints[j]).X - point.Lon) / LonDistance) * point_1.ValueV + Math.Abs((((PointF)ListPoints[j]).X - point_1.Lon) / LonDistance) * point.ValueV);
 							JWPoint newPoint = new JWPoint(((PointF)ListPoints[j]).X, ((PointF)ListPoints[j]).Y, point.height, point.time, newValue, newValueU, newValueV);//float height; JP_DateTime time;float v;float vu;float vv
 							ListSelectValuePoints.Add(newPoint);
 						}

@@ -35,6 +35,7 @@ namespace NumSection_Old
         private System.Windows.Forms.PictureBox profilePicture;
         private renvofen.micaps3.ColorLegend colorLegend1;
         private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button button4;
         private UIPanel f;
         /// <summary>
         /// Set only through setSE and used by prepareData to pick the section points.
@@ -215,6 +216,7 @@ namespace NumSection_Old
             // drawUpProfile reuse the last Co.
             getColor();
             drawUpProfile(g);
+            drawColorBar();
         }
         /// <summary>
         /// Draws axes, frame, the lon/lat ticks along the bottom and then the data, onto whatever
@@ -665,8 +667,8 @@ namespace NumSection_Old
         #region Windows 窗体设计器生成的代码
         /// <summary>
         /// Lays out the picture box above the colour legend on the left, and on the right the
-        /// property grid, the element and file lists, and the save-image and write-config buttons
-        /// in a fixed-size window.
+        /// property grid, the element and file lists, and the save-image, write-config and
+        /// open-file buttons in a fixed-size window.
         /// </summary>
         private void InitializeComponent()
         {
@@ -682,6 +684,7 @@ namespace NumSection_Old
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.listBox2 = new System.Windows.Forms.ListBox();
             this.button1 = new System.Windows.Forms.Button();
+            this.button4 = new System.Windows.Forms.Button();
             this.setinibutton = new System.Windows.Forms.Button();
             this.colorLegend1 = new renvofen.micaps3.ColorLegend();
             this.splitContainer1.Panel1.SuspendLayout();
@@ -802,9 +805,10 @@ namespace NumSection_Old
             // splitContainer3.Panel2
             // 
             this.splitContainer3.Panel2.Controls.Add(this.button1);
+            this.splitContainer3.Panel2.Controls.Add(this.button4);
             this.splitContainer3.Panel2.Controls.Add(this.setinibutton);
             this.splitContainer3.Size = new System.Drawing.Size(175, 291);
-            this.splitContainer3.SplitterDistance = 241;
+            this.splitContainer3.SplitterDistance = 211;
             this.splitContainer3.TabIndex = 0;
             // 
             // splitContainer5
@@ -880,6 +884,17 @@ namespace NumSection_Old
             this.button1.UseVisualStyleBackColor = true;
             this.button1.Click += new System.EventHandler(this.button1_Click);
             // 
+            // button4
+            // 
+            this.button4.ImeMode = System.Windows.Forms.ImeMode.NoControl;
+            this.button4.Location = new System.Drawing.Point(3, 40);
+            this.button4.Name = "button4";
+            this.button4.Size = new System.Drawing.Size(86, 23);
+            this.button4.TabIndex = 40;
+            this.button4.Text = "打开文件";
+            this.button4.UseVisualStyleBackColor = true;
+            this.button4.Click += new System.EventHandler(this.button4_Click);
+            // 
             // setinibutton
             // 
             this.setinibutton.ImeMode = System.Windows.Forms.ImeMode.NoControl;
@@ -913,6 +928,7 @@ namespace NumSection_Old
             this.Name = "profileDisplay";
             this.Text = "数值分析文件垂直空间剖面图";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.profileDisplay_FormClosing);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Panel_FormClosing);
             this.Load += new System.EventHandler(this.profileDisplay_Load);
             this.splitContainer1.Panel1.ResumeLayout(false);
             this.splitContainer1.Panel2.ResumeLayout(false);

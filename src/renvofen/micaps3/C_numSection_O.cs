@@ -331,6 +331,8 @@ namespace renvofen.micaps3
 			reader.Close();
 			cb_filename = filename;
 			cb_fileType = 18;
+			NumSection_Old.profileDisplay.filenameMicaps18 = filename;
+			NumSection_Old.profileDisplay.readingMicaps18 = true;
 			return "Sucess";
 		}
 
@@ -353,7 +355,7 @@ namespace renvofen.micaps3
 		{
 			DateTime fileTime = new DateTime(1, 1, 1, 0, 0, 0);
 			string name = filename;
-			name = name.Substring(name.LastIndexOf('\\') + 1, name.Length - name.LastIndexOf('\\') - 1);
+			name = name.Substring(name.LastIndexOfAny(new char[] { '\\', '/' }) + 1, name.Length - name.LastIndexOfAny(new char[] { '\\', '/' }) - 1);
 			basetime = DateTime.MinValue;
 			fcstminutes = -1;
 			if (name.Length == 12)
@@ -381,7 +383,7 @@ namespace renvofen.micaps3
 		public override string getFilenameByTimeInterval(string fullPathFile, int prevOrNext, DateTime specialTime, out double realInterval)
 		{
 			string folder = fullPathFile;
-			folder = folder.Substring(0, folder.LastIndexOf('\\'));
+			folder = folder.Substring(0, folder.LastIndexOfAny(new char[] { '\\', '/' }));
 			string[] files = System.IO.Directory.GetFiles(folder, "*.*");
 			Array.Sort<string>(files);
 			DateTime invalidTime = new DateTime(1, 1, 1, 0, 0, 0);
