@@ -25,7 +25,6 @@ namespace NumSection_Old
         private System.Windows.Forms.ListBox listBox1;
         public System.Windows.Forms.DateTimePicker dateTimePicker1;//开始时间
         public System.Windows.Forms.DateTimePicker dateTimePicker2;//结束时间
-        private System.ComponentModel.IContainer components = null;
         private UIPanel f;
 
         private string weatherKind; //要素種類
@@ -222,17 +221,6 @@ namespace NumSection_Old
         {
             if (f != null)
                 f(panelDisplosed, fromPanel, null, null);
-        }
-        #endregion
-
-        #region 清理所有正在使用的资源。
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
         #endregion
 

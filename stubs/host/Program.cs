@@ -74,6 +74,7 @@ namespace renvofen.micaps3
 				e.Graphics.DrawString(lat + "N", font, Brushes.Gray, 2, y - 14);
 			}
 			layer.Draw(e.Graphics);
+			propertyGrid.Refresh();//图层可能改变了自己的开关
 		}
 
 		[STAThread]
