@@ -40,9 +40,10 @@ namespace NumSection_Old
                 int first = wind ? 14 : 19;//数据前的数字个数
                 if (v.Length < 14)
                     return false;
+                Func<int, float> num = i => float.Parse(v[i], System.Globalization.CultureInfo.InvariantCulture);
                 float[] f = new float[14];
                 for (int i = 0; i < 14; i++)
-                    f[i] = float.Parse(v[i], System.Globalization.CultureInfo.InvariantCulture);
+                    f[i] = num(i);
                 int year = (int)f[0];
                 if (year < 100)
                     year += year <= 50 ? 2000 : 1900;
@@ -74,14 +75,13 @@ namespace NumSection_Old
                         JWPoint p;
                         if (wind)
                         {
-                            float u = float.Parse(v[k], System.Globalization.CultureInfo.InvariantCulture);
-                            float w = float.Parse(v[k + n], System.Globalization.CultureInfo.InvariantCulture);
+                            float u = num(k), w = num(k + n);
                             float speed = (u == 9999f || w == 9999f) ? 9999f : (float)Math.Sqrt(u * u + w * w);
                             p = new JWPoint(lon, lat, layerHeight, time, speed, u, w);
                         }
                         else
                         {
-                            p = new JWPoint(lon, lat, layerHeight, time, float.Parse(v[k], System.Globalization.CultureInfo.InvariantCulture));
+                            p = new JWPoint(lon, lat, layerHeight, time, num(k));
                         }
                         if (p.Value != 9999f)
                         {
