@@ -39,7 +39,7 @@ namespace renvofen.micaps3
 				maxLines = 1;
 			double step = Math.Pow(10, Math.Floor(Math.Log10(Math.Max(max - min, 1e-6) / maxLines)));
 			double[] factors = { 1, 2, 5 };
-			double d = step;
+			double d;
 			for (int k = 0; ; k++)
 			{
 				d = factors[k % 3] * step * Math.Pow(10, k / 3);

@@ -66,7 +66,7 @@ namespace NumSection.Tests
         /// <summary>The host stand-in's window, shown and painted once: the layer's first Draw.</summary>
         public static HostForm Host(string file = null)
         {
-            string root = Data.Root;
+            string root = Data.Root;//writes the data and points the shipped settings at it before the host reads them
             foreach (Form left in new Form[] { numSectionTestFormat.pdis, numSectionTestFormat.tdis })
                 if (left != null)
                     left.Dispose();//a window that a failed test left open
