@@ -155,12 +155,14 @@ namespace NumSection_Old
 
                             pDC.DrawLines(g, ppz);
                         }
-                        pDC.DrawString(num1.ToString(), new Font("Times New Roman", 10f), new SolidBrush(Color.Black ), ppz[npp - 1]);
+                        using (Font labelFont = new Font("Times New Roman", 10f))
+                            pDC.DrawString(num1.ToString(), labelFont, Brushes.Black, ppz[npp - 1]);
                         ppz = null;
                         pp1 = null;
                     }
                     
                 }
+                g.Dispose();
             }
         }
 
@@ -291,6 +293,7 @@ namespace NumSection_Old
 				{
 					pDC.FillPolygon(ShadeBrush,ppz1);
 					pDC.DrawLines(sectionPen,ppz1);
+					ShadeBrush.Dispose();
 
 				}
 			}
@@ -320,6 +323,7 @@ namespace NumSection_Old
 		valueArray.Clear();
 
 		isoLDrawL(pDC, p, f, xju, yju, mLineNum, numMin, numMax, ListColor);
+		p.Dispose();
 		}
 
     }

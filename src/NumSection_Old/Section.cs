@@ -242,7 +242,7 @@ namespace NumSection_Old
                 if (str != null)
                 {
                     //1转换为文件名称的列表
-                    string[] split = System.Text.RegularExpressions.Regex.Split(str, "[ ]+");
+                    string[] split = System.Text.RegularExpressions.Regex.Split(str.Trim(), "[ ]+");
 
                     DateTime dtNowDate = DateTime.Now;//读取文件的时间值（此即为根据文件名称获得的时间值长格式时间）
 
@@ -569,13 +569,14 @@ namespace NumSection_Old
             string strMonth = strName.Substring(2, 2);
             string strDay = strName.Substring(4, 2);
             string strHour = strName.Substring(6, 2);
-            int iHours = Convert.ToInt32(strName.Substring(9, 3));
+            int iHours;
 
             //得到日历.确保月的天数
             System.Globalization.Calendar myCalendar = CultureInfo.InvariantCulture.Calendar;
 
             try
             {
+                iHours = Convert.ToInt32(strName.Substring(9, 3));
                 if (Convert.ToInt32(strYear) <= 50)
                 {
                     fileDateTime = new DateTime(Convert.ToInt32(strYear) + 2000, Convert.ToInt32(strMonth),

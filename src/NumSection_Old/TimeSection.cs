@@ -341,7 +341,8 @@ namespace NumSection_Old
             ArrayList list = new ArrayList();
             foreach (JWPoint pj in ListSelectValuePoints)
             {
-                list.Add(pj.Value);
+                if (pj.Value != 999f && pj.Value != 9999f)//缺测值不参与最大最小值
+                    list.Add(pj.Value);
             }
 
             if (list == null || list.Count < 1)
@@ -380,7 +381,7 @@ namespace NumSection_Old
 
             for (int i = 1; i < ListSelectValuePoints.Count; i++)
             {
-                if (((JWPoint)ListSelectValuePoints[i - 1]).time != ((JWPoint)ListSelectValuePoints[i]).time && ((JWPoint)ListSelectValuePoints[i - 1]).height != ((JWPoint)ListSelectValuePoints[i]).height)
+                if (((JWPoint)ListSelectValuePoints[i - 1]).time != ((JWPoint)ListSelectValuePoints[i]).time)
                     xCount++;
             }
 

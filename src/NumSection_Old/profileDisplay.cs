@@ -276,7 +276,9 @@ namespace NumSection_Old
                         a1 = ((JWPoint)space.ListSelectValuePoints[i]).Lon;
                         a2 = ((JWPoint)space.ListSelectValuePoints[i]).Lat;
                         string j = "经" + Math.Round(a1, 1).ToString() + "\n纬" + Math.Round(a2, 1).ToString();
-                        SizeF strSize = grap.MeasureString(j, new System.Drawing.Font("宋体", 8, FontStyle.Regular));
+                        SizeF strSize;
+                        using (System.Drawing.Font measureFont = new System.Drawing.Font("宋体", 8, FontStyle.Regular))
+                            strSize = grap.MeasureString(j, measureFont);
                         
                         if (i == 0)
                         {
@@ -349,10 +351,14 @@ namespace NumSection_Old
                         //绘制点
                         Circle.DrawCircle(grap, p, space.ListSelectValuePoints, 2);
                     }
+                    p.Dispose();
 
                 }
                 // bmp is drawn into in place, so the picture box needs an explicit refresh to show
                 // it.
+                Fuglyp_Brsh.Dispose();
+                Fuglyp_Brsh1.Dispose();
+                earrow.Dispose();
                 profilePicture.Refresh();//刷新镜头
                 colorLegend1.Refresh();
             }
@@ -661,6 +667,11 @@ namespace NumSection_Old
                 components.Dispose();
             }
             base.Dispose(disposing);
+            if (disposing && (g != null))
+            {
+                g.Dispose();
+                bmp.Dispose();
+            }
         }
         #endregion
 
@@ -1111,7 +1122,7 @@ namespace NumSection_Old
             fileName = listBox2.SelectedItem.ToString();
             // Only the first line is read, to tell the file format from its header.
             StreamReader sr = new StreamReader(selectPath + "\\" + fileName);
-            string temString = sr.ReadLine();
+            string temString = sr.ReadLine() ?? "";
             sr.Close();
             if (temString.IndexOf("diamond 4") >= 0)
             {
@@ -1177,13 +1188,19 @@ namespace NumSection_Old
             bg.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
             if (space == null || sProperty == null || !sProperty.iniOK || space.ListSelectValuePoints == null || space.ListSelectValuePoints.Count < 1)
             {
+                bg.Dispose();
+                cBmp.Dispose();
                 cB.colorBarBitmap = null;
                 colorLegend1.Refresh();
             }
             else
             {
                 if (sProperty.等值线的线数 <= 0)
+                {
+                    bg.Dispose();
+                    cBmp.Dispose();
                     return;
+                }
                 float minV = space.numMin;
                 float maxV = space.numMax;
 
@@ -1194,6 +1211,8 @@ namespace NumSection_Old
                 int sum = sProperty.等值线的线数;
                 if (Co == null || Co.AColor == null || Co.AColor.Count != end_index - start_index + 3 || cB == null)
                 {
+                    bg.Dispose();
+                    cBmp.Dispose();
                     cB.colorBarBitmap = null;
                     colorLegend1.Refresh();
                 }
@@ -1208,11 +1227,13 @@ namespace NumSection_Old
                     Brush br;
                     br = new SolidBrush(Color.Wheat);
                     bg.FillRectangle(br, new Rectangle(0, 0, cB.Width - 1, cB.Height - 1));
+                    br.Dispose();
                     for (Int32 i = start_index; i < end_index + 3; i++)
                     {
                         temf = i - start_index; //转化为从零开始
                         br = new SolidBrush((Color)(Co.AColor[temf]));
                         bg.FillRectangle(br, new Rectangle(15 + temf * w, 2, w, 13));
+                        br.Dispose();
 
                         // Every fourth swatch gets a value label minV + (maxV − minV)·i/sum. For
                         // example, with a range of 0 to 26 and 13 levels, i = 4 is labelled 8.
@@ -1221,6 +1242,7 @@ namespace NumSection_Old
                             bg.DrawString(Math.Round((double)(minV + (maxV - minV) * i / sum), 1).ToString(), drawFont, Brushes.Black, new PointF(5 + temf * w, 13));
                         }
                     }
+                    drawFont.Dispose();
                     bg.Dispose();
                     cB.colorBarBitmap = cBmp;
                     // Ownership of the bitmap passes to cB here, and the local reference is
@@ -1355,10 +1377,6 @@ namespace NumSection_Old
                     imgGraphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
 
                     drawUpProfile(imgGraphics);                                  //绘制图形
-
-                    mefile.Dispose();                                            //清理资源
-                    imgGraphics.Dispose();
-                    pg.ReleaseHdc(hdc);
                 }
                 catch
                 {
@@ -1367,6 +1385,15 @@ namespace NumSection_Old
                     if (!GlobalRes.noMessageBox)
                         MessageBox.Show("无法创建矢量图！");
                     GlobalRes.saveWMF = false;
+                }
+                finally
+                {
+                    if (imgGraphics != null)                                     //清理资源
+                        imgGraphics.Dispose();
+                    if (mefile != null)
+                        mefile.Dispose();
+                    pg.ReleaseHdc(hdc);
+                    pg.Dispose();
                 }
             }
         }

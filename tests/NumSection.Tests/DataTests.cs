@@ -3,7 +3,10 @@ using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using NumSection_Old;
+using renvofen.micaps3;
 using Xunit;
 
 namespace NumSection.Tests
@@ -96,6 +99,25 @@ namespace NumSection.Tests
 
             Assert.True(Ui.Count(bmp, new RectangleF(0, 56, 100, 44), Ui.Red) > 10);
             Assert.Equal(0, Ui.Count(bmp, new RectangleF(0, 0, 100, 46), Ui.Red));
+        }
+
+        [Fact]
+        public void ColourSchemesSpreadEvenlyKeepTheirTransparencyAndUnknownNamesAreEmpty()
+        {
+            CColorList list = new CColorList { SumGrade = 4 };
+            list.PointColor.Add(Color.FromArgb(0, 0, 0));
+            list.PointColor.Add(Color.FromArgb(255, 0, 0));
+            Color[] spread = list.AColor.Cast<Color>().ToArray();
+            Assert.Equal(4, spread.Length);
+            for (int i = 1; i < spread.Length; i++)
+                Assert.InRange(spread[i].R - spread[i - 1].R, 84, 86);
+
+            list.diaphaneity = 100;
+            Assert.Equal(new[] { 100, 100, 100, 100 }, list.AColor.Cast<Color>().Select(c => (int)c.A));
+
+            CWtColor.LoadFromXml(Path.Combine(Application.StartupPath, "M3_Color.xml"));
+            Assert.Equal("红_蓝", CWtColor.GetColorListFromName("红_蓝").Name);
+            Assert.Empty(CWtColor.GetColorListFromName("无此方案").PointColor);
         }
 
         [Fact]

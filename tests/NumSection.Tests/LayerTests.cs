@@ -18,6 +18,15 @@ namespace NumSection.Tests
         [Fact]
         public void HostLoadsLayerAndTwoClicksDrawIsolinesOrWindBarbs()
         {
+            // a click before either window was ever opened is ignored
+            if (numSectionTestFormat.pdis != null)
+                numSectionTestFormat.pdis.Dispose();
+            numSectionTestFormat.pdis = null;
+            C_numSection_O closed = new C_numSection_O();
+            closed.setInifile(Path.Combine(Data.Root, "none.ini"));
+            closed.map = new C_Map { ViewWidget = new Panel { Width = 700, Height = 500 } };
+            Ui.Click(closed, 80f, 45f);
+
             HostForm host = Ui.Host();
             C_numSection_O layer = Ui.Layer(host);
             LayerZOrder entry = (LayerZOrder)Ui.Get<ArrayList>(host, "layers")[0];
@@ -111,6 +120,19 @@ namespace NumSection.Tests
             Assert.True(Ui.Count(Ui.Get<Bitmap>(tdis, "bmp"), tdis.XOYR, Ui.Blue) > 200);
             host.Close();
             Assert.True(tdis.IsDisposed);
+
+            // a level missing at the point keeps its missing value out of the range
+            string folder = Path.Combine(Path.GetTempPath(), "numsection-" + Guid.NewGuid().ToString("N"));
+            foreach (int hour in new[] { 0, 12 })
+            {
+                string name = "261218" + hour.ToString("00") + ".000";
+                Data.Write(Path.Combine(folder, "500"), name, 4, new DateTime(2026, 12, 18, hour, 0, 0), 500, (lon, lat) => lat, null);
+                Data.Write(Path.Combine(folder, "850"), name, 4, new DateTime(2026, 12, 18, hour, 0, 0), 850, (lon, lat) => lon == 100 && lat == 40 ? 9999 : lat, null);
+            }
+            time = new TimeSection();
+            time.readAllFiles(folder, 100f, 40f, new DateTime(2026, 12, 18), new DateTime(2026, 12, 17), new DateTime(2026, 12, 19), 240, 6, 70f, 10f, 140f, 60f);
+            Assert.Equal(4, time.ListSelectValuePoints.Count);
+            Assert.Equal(40f, time.numMax, 3);
         }
 
         [Fact]

@@ -50,6 +50,7 @@ namespace renvofen.micaps3
 
                 PointColor = new System.Collections.ArrayList();
                 PointColor.AddRange(tPointColor);
+                IsAColor = false;
             }
         }
 
@@ -118,6 +119,7 @@ namespace renvofen.micaps3
 
                     Temp_ColorDuan = new CColorDuan();
                     ColorDuan = new ArrayList();
+                    sAColor = new ArrayList();
 
                     if (PointColor.Count < 2) return null;
 
@@ -130,7 +132,7 @@ namespace renvofen.micaps3
                         ColorDuan.Add(Temp_ColorDuan);
                     }
 
-                    if (SumGrade != 0) xw = MaxColorLen / (double)SumGrade;
+                    if (SumGrade > 1) xw = MaxColorLen / (double)(SumGrade - 1);
 
                     sAColor.Add((Color)PointColor[0]);
 
@@ -274,7 +276,7 @@ namespace renvofen.micaps3
         /// </summary>
         public static CColorList GetColorListFromName(string sName)
         {
-            TempColorList = new CColorList();
+            Temp_ColorList = new CColorList();
             for (int i = 0; i < ColorList.Count; i++)
             {
                 if (((CColorList)ColorList[i]).Name == sName)

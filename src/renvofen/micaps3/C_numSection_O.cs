@@ -151,7 +151,8 @@ namespace renvofen.micaps3
 						numSectionTestFormat.pdis.BringToFront();
 					}
 					numSectionTestFormat.pdis.disposePanel += new UIPanel(HandleMessageFromPanel);
-					numSectionTestFormat.pdis.Location = new Point(0, GlobalRes.vireAreaHeight - numSectionTestFormat.pdis.Height - 24);
+					if (!GlobalRes.popFormDisplayAlone)
+						numSectionTestFormat.pdis.Location = new Point(0, GlobalRes.vireAreaHeight - numSectionTestFormat.pdis.Height - 24);
 					numSectionTestFormat.pdis.Visible = true;
 					numSectionTestFormat.pdis.BringToFront();
 				}
@@ -186,7 +187,8 @@ namespace renvofen.micaps3
 						numSectionTestFormat.pdis.BringToFront();
 					}
 					numSectionTestFormat.pdis.disposePanel += new UIPanel(HandleMessageFromPanel);
-					numSectionTestFormat.pdis.Location = new Point(0, GlobalRes.vireAreaHeight - numSectionTestFormat.pdis.Height - 24);
+					if (!GlobalRes.popFormDisplayAlone)
+						numSectionTestFormat.pdis.Location = new Point(0, GlobalRes.vireAreaHeight - numSectionTestFormat.pdis.Height - 24);
 					numSectionTestFormat.pdis.Visible = true;
 					numSectionTestFormat.pdis.BringToFront();
 				}
@@ -204,7 +206,8 @@ namespace renvofen.micaps3
 				{
 					map.MemTY(profileRoad[i].X, profileRoad[i].Y, ref curX, ref curY);
 					if (i > 0)
-						pDC.DrawLine(new Pen(Color.Blue, 2f), prevX, prevY, curX, curY);
+						using (Pen roadPen = new Pen(Color.Blue, 2f))
+							pDC.DrawLine(roadPen, prevX, prevY, curX, curY);
 					prevX = curX;
 					prevY = curY;
 				}
@@ -247,7 +250,8 @@ namespace renvofen.micaps3
 					numSectionTestFormat.tdis.disposePanel += new UIPanel(HandleMessageFromPanel);
 					numSectionTestFormat.tdis.sProperty.选点经度 = 120f;
 					numSectionTestFormat.tdis.sProperty.选点纬度 = 40f;
-					numSectionTestFormat.tdis.Location = new Point(0, GlobalRes.vireAreaHeight - numSectionTestFormat.tdis.Height - 24);
+					if (!GlobalRes.popFormDisplayAlone)
+						numSectionTestFormat.tdis.Location = new Point(0, GlobalRes.vireAreaHeight - numSectionTestFormat.tdis.Height - 24);
 					numSectionTestFormat.tdis.Visible = true;
 					numSectionTestFormat.tdis.BringToFront();
 				}
@@ -286,7 +290,8 @@ namespace renvofen.micaps3
 					numSectionTestFormat.tdis.disposePanel += new UIPanel(HandleMessageFromPanel);
 					numSectionTestFormat.tdis.sProperty.选点经度 = 120f;
 					numSectionTestFormat.tdis.sProperty.选点纬度 = 40f;
-					numSectionTestFormat.tdis.Location = new Point(0, GlobalRes.vireAreaHeight - numSectionTestFormat.tdis.Height - 24);
+					if (!GlobalRes.popFormDisplayAlone)
+						numSectionTestFormat.tdis.Location = new Point(0, GlobalRes.vireAreaHeight - numSectionTestFormat.tdis.Height - 24);
 					numSectionTestFormat.tdis.Visible = true;
 					numSectionTestFormat.tdis.BringToFront();
 				}
@@ -395,10 +400,7 @@ namespace renvofen.micaps3
 				int fcstMinutes;
 				DateTime fileTime = getDateTimeFromFilename(files[i], out baseTime, out fcstMinutes);
 				if (fileTime == invalidTime)
-				{
-					realInterval = minInterval;
-					return "--";
-				}
+					continue;
 				double interval = (fileTime - specialTime).TotalMinutes;
 				if (interval < 0d)
 					interval = -interval;
@@ -409,6 +411,8 @@ namespace renvofen.micaps3
 				}
 			}
 			realInterval = minInterval;
+			if (minInterval == TimeSpan.MaxValue.TotalMinutes)
+				return "--";
 			return files[nearestIndex];
 		}
 
@@ -436,7 +440,7 @@ namespace renvofen.micaps3
 			}
 			else
 			{
-				if (numSectionTestFormat.pdis.IsDisposed)
+				if (numSectionTestFormat.pdis == null || numSectionTestFormat.pdis.IsDisposed)
 					return;
 				if (!numSectionTestFormat.pdis.Visible)
 					return;
@@ -461,7 +465,8 @@ namespace renvofen.micaps3
 							{
 								map.ScrTY(profileRoad[i].X, profileRoad[i].Y, ref curX, ref curY);
 								if (i > 0)
-									g.DrawLine(new Pen(Color.Blue, 2f), prevX, prevY, curX, curY);
+									using (Pen roadPen = new Pen(Color.Blue, 2f))
+										g.DrawLine(roadPen, prevX, prevY, curX, curY);
 								prevX = curX;
 								prevY = curY;
 							}
