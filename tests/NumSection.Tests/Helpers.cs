@@ -26,6 +26,8 @@ namespace NumSection.Tests
 
         static string Create()
         {
+            // starts Mono's timer thread now: the runner's exit watchdog (Task.Delay) would otherwise start it while the runtime shuts down, which aborts the process
+            System.Threading.Tasks.Task.Delay(1).Wait();
             string root = Path.Combine(Path.GetTempPath(), "numsection-" + Guid.NewGuid().ToString("N"));
             for (int k = 0; k < 4; k++)
                 foreach (int lv in Levels)
