@@ -65,6 +65,16 @@ namespace NumSection.Tests
             Assert.Equal(5, space.ListSelectValuePoints.Count);
             foreach (JWPoint p in space.ListSelectValuePoints)
                 Assert.Equal(p.Lat, p.Value, 3);
+
+            // a steep line crosses the columns between two longitudes
+            string across = Folder();
+            Data.Write(Path.Combine(across, "850"), Name, 4, Date, 850, (lon, lat) => lon, null);
+            space = new SpaceSection();
+            space.readFile(across, Name, 70f, 10f, 140f, 60f);
+            space.getListPoints(new PointF(100f, 30f), new PointF(101f, 40f));
+            Assert.NotEmpty(space.ListSelectValuePoints);
+            foreach (JWPoint p in space.ListSelectValuePoints)
+                Assert.Equal(p.Lon, p.Value, 3);
         }
 
         [Fact]
