@@ -19,15 +19,10 @@ namespace NumSection.Tests
         static readonly DateTime Date = new DateTime(2026, 12, 18);
         const string Name = "26121800.012";
 
-        static string Folder()
-        {
-            return Path.Combine(Path.GetTempPath(), "numsection-" + Guid.NewGuid().ToString("N"));
-        }
-
         [Fact]
         public void ReadDataReadsEveryLevelOfTheFileNameInTheRegion()
         {
-            string folder = Folder();
+            string folder = Data.Folder();
             Data.Write(Path.Combine(folder, "850"), Name, 4, Date, 850, (lon, lat) => lon + lat * 100, null, 12);
             Data.Write(Path.Combine(folder, "500"), Name, 11, Date, 500, (lon, lat) => lon - 100, (lon, lat) => lat - 30, 12);
             Directory.CreateDirectory(Path.Combine(folder, "600"));
@@ -51,7 +46,7 @@ namespace NumSection.Tests
         [Fact]
         public void SectionAlongAGridRowOrAcrossRowsGivesTheGridsOwnValues()
         {
-            string folder = Folder();
+            string folder = Data.Folder();
             Data.Write(Path.Combine(folder, "850"), Name, 4, Date, 850, (lon, lat) => lat, null);
             SpaceSection space = new SpaceSection();
             space.readFile(folder, Name, 70f, 10f, 140f, 60f);
@@ -67,7 +62,7 @@ namespace NumSection.Tests
                 Assert.Equal(p.Lat, p.Value, 3);
 
             // a steep line crosses the columns between two longitudes
-            string across = Folder();
+            string across = Data.Folder();
             Data.Write(Path.Combine(across, "850"), Name, 4, Date, 850, (lon, lat) => lon, null);
             space = new SpaceSection();
             space.readFile(across, Name, 70f, 10f, 140f, 60f);
@@ -139,7 +134,7 @@ namespace NumSection.Tests
                 字体字号 = new Font(FontFamily.GenericSerif, 11f), 点画笔颜色 = Color.FromArgb(1, 2, 3), 点显示 = true, 标题显示 = false,
                 主框架等值线显示高度 = "700", 配色方案 = "红_蓝", 等值线显示 = false, 等值线画笔颜色 = Color.Green, 等值线的线数 = 17
             };
-            string file = Folder() + ".ini";
+            string file = Data.Folder() + ".ini";
             Assert.True(IniIO.setIni(file, written));
             SpaceProperty read = new SpaceProperty();
             Assert.True(IniIO.getIni(file, read));

@@ -22,13 +22,15 @@ namespace NumSection.Tests
         public static readonly int[] Levels = { 1000, 850, 700, 500, 300, 200, 100 };
         public static readonly DateTime Base = DateTime.Now.Date.AddHours(-12);
         public static readonly string Root = Create();
+        /// <summary>A new folder name under the temporary folder.</summary>
+        public static string Folder() { return Path.Combine(Path.GetTempPath(), "numsection-" + Guid.NewGuid().ToString("N")); }
         public static string Name(int k) { return Base.AddHours(-12 * k).ToString("yyMMddHH") + ".000"; }
 
         static string Create()
         {
             // starts Mono's timer thread now: the runner's exit watchdog (Task.Delay) would otherwise start it while the runtime shuts down, which aborts the process
             System.Threading.Tasks.Task.Delay(1).Wait();
-            string root = Path.Combine(Path.GetTempPath(), "numsection-" + Guid.NewGuid().ToString("N"));
+            string root = Folder();
             for (int k = 0; k < 4; k++)
                 foreach (int lv in Levels)
                 {

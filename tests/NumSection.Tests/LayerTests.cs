@@ -122,7 +122,7 @@ namespace NumSection.Tests
             Assert.True(tdis.IsDisposed);
 
             // a level missing at the point keeps its missing value out of the range
-            string folder = Path.Combine(Path.GetTempPath(), "numsection-" + Guid.NewGuid().ToString("N"));
+            string folder = Data.Folder();
             foreach (int hour in new[] { 0, 12 })
             {
                 string name = "261218" + hour.ToString("00") + ".000";
@@ -174,7 +174,7 @@ namespace NumSection.Tests
         [Fact]
         public void FileTimeHelpersAnswerForFilesOfALevelFolder()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "numsection-" + Guid.NewGuid().ToString("N"), "500");
+            string folder = Path.Combine(Data.Folder(), "500");
             Directory.CreateDirectory(folder);
             foreach (string name in new[] { "26121800.000", "26121800.012", "26121812.006" })
                 File.WriteAllText(Path.Combine(folder, name), "");
