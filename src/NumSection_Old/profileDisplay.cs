@@ -238,9 +238,8 @@ namespace NumSection_Old
                 drawCoordinateFont(grap);
                 drawFrame(grap); //绘制边框
 
-                System.Drawing.Brush Fuglyp_Brsh = new SolidBrush(System.Drawing.Color.Black);
-                System.Drawing.Brush Fuglyp_Brsh1 = new SolidBrush(System.Drawing.Color.FromArgb(231, 166, 160));
-                System.Drawing.Pen earrow = new Pen(Color.Black, 2);
+                System.Drawing.Brush labelBrush = new SolidBrush(System.Drawing.Color.Black);
+                System.Drawing.Pen tickPen = new Pen(Color.Black, 2);
 
                 if (space != null && sProperty != null && sProperty.iniOK)
                 {
@@ -262,8 +261,8 @@ namespace NumSection_Old
                         profilePicture.Refresh();
                         return;
                     }
-                    int temI = 0;
-                    int temJ = 0;
+                    int lastTick = 0;
+                    int lastLabel = 0;
                     
 
                     // Puts one tick and one lon/lat label under the axis for each point, skipping
@@ -271,28 +270,22 @@ namespace NumSection_Old
                     // x = 80, 100 and 125 give a tick at 80 and at 125 only.
                     for (int i = 0; i < space.ListSelectValuePoints.Count; i++)
                     {
-                        float a1 = 0.0F;
-                        float a2 = 0.0F;
-                        a1 = ((JWPoint)space.ListSelectValuePoints[i]).Lon;
-                        a2 = ((JWPoint)space.ListSelectValuePoints[i]).Lat;
-                        string j = "经" + Math.Round(a1, 1).ToString() + "\n纬" + Math.Round(a2, 1).ToString();
-                        SizeF strSize;
-                        using (System.Drawing.Font measureFont = new System.Drawing.Font("宋体", 8, FontStyle.Regular))
-                            strSize = grap.MeasureString(j, measureFont);
-                        
+                        float lon = ((JWPoint)space.ListSelectValuePoints[i]).Lon;
+                        float lat = ((JWPoint)space.ListSelectValuePoints[i]).Lat;
+                        string label = "经" + Math.Round(lon, 1).ToString() + "\n纬" + Math.Round(lat, 1).ToString();
                         if (i == 0)
                         {
-                            grap.DrawLine(earrow, ((JWPoint)space.ListSelectValuePoints[i]).X, XOYR.Y + XOYR.Height + 2, ((JWPoint)space.ListSelectValuePoints[i]).X, XOYR.Y + XOYR.Height + 10);
+                            grap.DrawLine(tickPen, ((JWPoint)space.ListSelectValuePoints[i]).X, XOYR.Y + XOYR.Height + 2, ((JWPoint)space.ListSelectValuePoints[i]).X, XOYR.Y + XOYR.Height + 10);
                         }
                         else
                         {
-                            // temI holds the index of the last ticked point, so the 40-pixel
+                            // lastTick holds the index of the last ticked point, so the 40-pixel
                             // spacing is measured from that point and not from the point just
                             // before.
-                            if (SectionGeometry.PointLengh(((JWPoint)space.ListSelectValuePoints[i]).X, ((JWPoint)space.ListSelectValuePoints[i]).Y, ((JWPoint)space.ListSelectValuePoints[temI]).X, ((JWPoint)space.ListSelectValuePoints[temI]).Y) > 40)
+                            if (SectionGeometry.PointLengh(((JWPoint)space.ListSelectValuePoints[i]).X, ((JWPoint)space.ListSelectValuePoints[i]).Y, ((JWPoint)space.ListSelectValuePoints[lastTick]).X, ((JWPoint)space.ListSelectValuePoints[lastTick]).Y) > 40)
                             {
-                                grap.DrawLine(earrow, ((JWPoint)space.ListSelectValuePoints[i]).X, XOYR.Y + XOYR.Height + 2, ((JWPoint)space.ListSelectValuePoints[i]).X, XOYR.Y + XOYR.Height + 10);
-                                temI = i;
+                                grap.DrawLine(tickPen, ((JWPoint)space.ListSelectValuePoints[i]).X, XOYR.Y + XOYR.Height + 2, ((JWPoint)space.ListSelectValuePoints[i]).X, XOYR.Y + XOYR.Height + 10);
+                                lastTick = i;
                             }
                         }
                         System.Drawing.Drawing2D.Matrix myMatrix = new System.Drawing.Drawing2D.Matrix();
@@ -303,14 +296,14 @@ namespace NumSection_Old
                         grap.Transform = myMatrix;
                         if (i == 0)
                         {
-                            grap.DrawString(j, sProperty.字体字号, Fuglyp_Brsh, -25, 5);
+                            grap.DrawString(label, sProperty.字体字号, labelBrush, -25, 5);
                         }
                         else
                         {
-                            if (SectionGeometry.PointLengh(((JWPoint)space.ListSelectValuePoints[i]).X, ((JWPoint)space.ListSelectValuePoints[i]).Y, ((JWPoint)space.ListSelectValuePoints[temJ]).X, ((JWPoint)space.ListSelectValuePoints[temJ]).Y) > 40)
+                            if (SectionGeometry.PointLengh(((JWPoint)space.ListSelectValuePoints[i]).X, ((JWPoint)space.ListSelectValuePoints[i]).Y, ((JWPoint)space.ListSelectValuePoints[lastLabel]).X, ((JWPoint)space.ListSelectValuePoints[lastLabel]).Y) > 40)
                             {
-                                grap.DrawString(j, sProperty.字体字号, Fuglyp_Brsh, -25, 5);
-                                temJ = i;
+                                grap.DrawString(label, sProperty.字体字号, labelBrush, -25, 5);
+                                lastLabel = i;
                             }
                         }
                         // Translating back by the same amount returns the matrix to identity, and
@@ -356,9 +349,8 @@ namespace NumSection_Old
                 }
                 // bmp is drawn into in place, so the picture box needs an explicit refresh to show
                 // it.
-                Fuglyp_Brsh.Dispose();
-                Fuglyp_Brsh1.Dispose();
-                earrow.Dispose();
+                labelBrush.Dispose();
+                tickPen.Dispose();
                 profilePicture.Refresh();//刷新镜头
                 colorLegend1.Refresh();
             }
@@ -403,7 +395,6 @@ namespace NumSection_Old
                 curPoint = new PointF(XOYR.Width, PY[i]);
                 curPointRight = PointChange.LnPXYChange(curPoint, originPoint, XMin, YMin, kx, ky);
                 string s = Convert.ToString(PY[i]);
-                SizeF strSize = grap.MeasureString(s, new System.Drawing.Font("宋体", 9, FontStyle.Regular));
                 // Labels and ticks are drawn only for 1000 through 100, because 1060 and 75 lie on
                 // the frame.
                 if (i != 0 && i != 10)
