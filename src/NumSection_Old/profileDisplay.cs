@@ -36,7 +36,7 @@ namespace NumSection_Old
         private renvofen.micaps3.ColorLegend colorLegend1;
         private System.Windows.Forms.Button button1;
         private System.Windows.Forms.Button button4;
-        private UIPanel f;
+        private UIPanel disposePanelHandlers;
         /// <summary>
         /// Set only through setSE and used by prepareData to pick the section points.
         /// </summary>
@@ -610,30 +610,30 @@ namespace NumSection_Old
 
         #region FORM_Interface接口
         /// <summary>
-        /// Stores subscribers in the UIPanel field f, which FireUIMessage invokes.
+        /// Stores subscribers in the UIPanel field disposePanelHandlers, which FireUIMessage invokes.
         /// </summary>
         public event UIPanel disposePanel
         {
             add
             {
-                f += value;
+                disposePanelHandlers += value;
             }
             remove
             {
-                f -= value;
+                disposePanelHandlers -= value;
             }
         }
         /// <summary>
         /// Passes the closed flag and a source code to the subscriber, with nulls for the last two
         /// arguments; 1 is used on closing and -1 when requesting that needDisplayFile be opened.
         /// </summary>
-        public void FireUIMessage(bool panelDisplosed, int fromPanel)
+        public void FireUIMessage(bool panelDisposed, int fromPanel)
         {
-            if (f != null)
+            if (disposePanelHandlers != null)
             {
                 if (GlobalRes.micapsLog != null)
                     GlobalRes.micapsLog.WriteLine("--调用接口通知主程序--关闭窗口" + DateTime.Now.ToLongTimeString() + "  " + fromPanel.ToString());
-                f(panelDisplosed, fromPanel, null, null);////触发事件,向主程序发一个结束的消息
+                disposePanelHandlers(panelDisposed, fromPanel, null, null);////触发事件,向主程序发一个结束的消息
             }
         }
         #endregion

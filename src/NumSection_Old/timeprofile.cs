@@ -25,7 +25,7 @@ namespace NumSection_Old
         private System.Windows.Forms.ListBox listBox1;
         public System.Windows.Forms.DateTimePicker dateTimePicker1;//开始时间
         public System.Windows.Forms.DateTimePicker dateTimePicker2;//结束时间
-        private UIPanel f;
+        private UIPanel disposePanelHandlers;
 
         private string weatherKind; //要素種類
         private Bitmap bmp;//bitmap绘图主窗口，统一在上面绘图
@@ -209,18 +209,18 @@ namespace NumSection_Old
         {
             add
             {
-                f += value;
+                disposePanelHandlers += value;
             }
             remove
             {
-                f -= value;
+                disposePanelHandlers -= value;
             }
         }
 
-        public void FireUIMessage(bool panelDisplosed, int fromPanel)
+        public void FireUIMessage(bool panelDisposed, int fromPanel)
         {
-            if (f != null)
-                f(panelDisplosed, fromPanel, null, null);
+            if (disposePanelHandlers != null)
+                disposePanelHandlers(panelDisposed, fromPanel, null, null);
         }
         #endregion
 

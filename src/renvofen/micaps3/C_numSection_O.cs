@@ -67,9 +67,9 @@ namespace renvofen.micaps3
 			}
 		}
 
-		public void HandleMessageFromPanel(bool disposedPnael, int fromPanel, string type, object para)
+		public void HandleMessageFromPanel(bool panelDisposed, int fromPanel, string type, object para)
 		{
-			if (!disposedPnael)
+			if (!panelDisposed)
 				return;
 			if (fromPanel == 1)
 			{
