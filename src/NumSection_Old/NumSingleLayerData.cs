@@ -59,7 +59,6 @@ namespace NumSection_Old
 		}
 		public bool getNoPathFileNames()//从某文件中获取不带有路径的子文件名
 		{
-			string fileName;//带路径的子文件名
 			string sLastFileName;//不带路径的子文件名
 			bool resultGNPFN=getPathFileNames();
 			if(!resultGNPFN)
@@ -70,16 +69,11 @@ namespace NumSection_Old
 			{
 				return false;
 			}
-			IEnumerator ieWaParams;
-			ieWaParams=(IEnumerator)ListPathFileName.GetEnumerator();
-			while(ieWaParams.MoveNext())
+			foreach(string fileName in ListPathFileName)//带路径的子文件名
 			{
-                fileName = (string)ieWaParams.Current;
                 sLastFileName = fileName.Substring(fileName.LastIndexOfAny(new char[] { '\\', '/' }) + 1, fileName.Length - fileName.LastIndexOfAny(new char[] { '\\', '/' }) - 1);//从带路径的子文件名中取得不带路径的文件名
                 ListNoPathFileName.Add(sLastFileName);//将不带路径的子文件名保存到相应的ARRAYLIST
             }
-            System.IDisposable disposable1 = ieWaParams as System.IDisposable;
-            if (disposable1 != null) disposable1.Dispose();
             ListNoPathFileName.Sort();
             ListNoPathFileName.Reverse();
 			return true;
