@@ -555,7 +555,7 @@ namespace NumSection_Old
         /// <returns>是否成功</returns>
         public bool getDateFromFilename(string filename, out DateTime fileDateTime)
         {
-            fileDateTime = new DateTime(1, 1, 1, 0, 0, 0);
+            fileDateTime = DateTime.MinValue;
             string strName = filename;
             //处理所有路径到文件名称-----no/grads（要求）
             strName = strName.Substring(strName.LastIndexOf("\\") + 1, strName.Length - strName.LastIndexOf("\\") - 1);//提取文件名（无路径全名）

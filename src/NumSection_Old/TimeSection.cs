@@ -208,8 +208,8 @@ namespace NumSection_Old
                 }
                 catch (System.Exception)
                 {
-                    day1 = new DateTime(1, 1, 1, 0, 0, 0);
-                    day2 = new DateTime(1, 1, 1, 0, 0, 0);
+                    day1 = DateTime.MinValue;
+                    day2 = DateTime.MinValue;
                     boo1 = false;
                     boo2 = false;
                 }
@@ -285,7 +285,7 @@ namespace NumSection_Old
             PointF middle = new PointF(lon, lat);
             if(getSelectPoint(path, ListFile, ListHeightFloder, out middle, lon, lat, sStartLon, sStartLat, sEndLon, sEndLat)==false)return;
 
-            DateTime day = new DateTime(1, 1, 1, 0, 0, 0);
+            DateTime day = DateTime.MinValue;
             foreach (string s in ListFile)
             {
                 readDataForTimeSection(path, s, ListHeightFloder, sStartLon, sStartLat,sEndLon,sEndLat);//获得其中的数据 ListValue

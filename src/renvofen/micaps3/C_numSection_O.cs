@@ -358,7 +358,7 @@ namespace renvofen.micaps3
 
 		public override DateTime getDateTimeFromFilename(string filename, out DateTime basetime, out int fcstminutes)
 		{
-			DateTime fileTime = new DateTime(1, 1, 1, 0, 0, 0);
+			DateTime fileTime = DateTime.MinValue;
 			string name = filename;
 			name = name.Substring(name.LastIndexOfAny(new char[] { '\\', '/' }) + 1, name.Length - name.LastIndexOfAny(new char[] { '\\', '/' }) - 1);
 			basetime = DateTime.MinValue;
@@ -391,7 +391,7 @@ namespace renvofen.micaps3
 			folder = folder.Substring(0, folder.LastIndexOfAny(new char[] { '\\', '/' }));
 			string[] files = System.IO.Directory.GetFiles(folder, "*.*");
 			Array.Sort<string>(files);
-			DateTime invalidTime = new DateTime(1, 1, 1, 0, 0, 0);
+			DateTime invalidTime = DateTime.MinValue;
 			int nearestIndex = 0;
 			double minInterval = TimeSpan.MaxValue.TotalMinutes;
 			for (int i = 0; i < files.Length; i++)
