@@ -52,7 +52,7 @@ namespace NumSection_Old
             float[] anaValues=null;
             int MaxLiLunNum = LineNum;
             float StartV = numMin;
-            float interval = (float)(( numMax - numMin) / LineNum);
+            float interval = ( numMax - numMin) / LineNum;
             int[] index;
             int Cols,Rows;
             Cols = xju.Length;
@@ -65,7 +65,7 @@ namespace NumSection_Old
             for (i = 0; i < LineNum; i++)
             {
                 index[i] = i;
-                anaValues[i] = (float)(StartV + i * interval);
+                anaValues[i] = StartV + i * interval;
             }
 
           anaValue2 = contour2D(grid1, u, Cols, Rows, 2, anaValues[0], anaValues[LineNum - 1], 1, anaValues, LineNum, 0.0f,0.0f, 1,1);
@@ -95,7 +95,7 @@ namespace NumSection_Old
             if ((X - ix) > 0)
                 xx += (X - ix) * xj[ix + 1];
 
-            x = (float)xx;
+            x = xx;
 
             ix = (int)Y;
             xx = 0;
@@ -107,7 +107,7 @@ namespace NumSection_Old
             if ((Y - ix) > 0)
                 xx += (Y - ix) * yj[ix + 1];
 
-            y = (float)xx;
+            y = xx;
 
         }
         public void isoLDrawL(Graphics pDC, Pen sectionPen, float[] grid1, float[] xju, float[] yju, int LineNum, float numMin, float numMax, ArrayList ListColor)
@@ -175,7 +175,7 @@ namespace NumSection_Old
 			float[] anaValues=null;
 			int MaxLiLunNum=LineNum;
 			float StartV=numMin;
-			float interval=(float)(( numMax - numMin) / LineNum);
+			float interval=( numMax - numMin) / LineNum;
   
 		  anaValues=new float[LineNum];
 			int[] index=new int[LineNum];
@@ -187,7 +187,7 @@ namespace NumSection_Old
 			for( i=0;i<LineNum;i++)
 			{
 				index[i]=i;
-				anaValues[i]=(float)(StartV+i*interval);
+				anaValues[i]=StartV+i*interval;
 			}
 			anaValue=micapsCntrShadD(grid1,Cols,Rows,anaValues,index,MaxLiLunNum,999.0f,Rows,xju,yju);
 			if(anaValue!=null)
@@ -209,7 +209,7 @@ namespace NumSection_Old
 			int MaxLiLunNum=LineNum;
 			float u = 9999;
 			float StartV=numMin;
-			float interval=(float)(( numMax - numMin) / LineNum);
+			float interval=( numMax - numMin) / LineNum;
   
 			int[] index=null;
 			int Cols,Rows;
@@ -223,7 +223,7 @@ namespace NumSection_Old
 			for( i=0;i<LineNum;i++)
 			{
 				index[i]=i;
-				anaValues[i]=(float)(StartV+i*interval);;
+				anaValues[i]=StartV+i*interval;
 			}
 			anaValue=micapsCntrShad(grid1,Cols,Rows,anaValues,index,LineNum,9999.0f, 0,0,1,1 ,Rows);
 			if(anaValue!=null)

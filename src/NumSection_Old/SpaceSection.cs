@@ -654,12 +654,12 @@ namespace NumSection_Old
 			}
 			float PXLeft, PXRight, PXTop;
 			#region 根据线的类型求西，东，上，下坐标的物理像素坐标
-			float x1 = (float)wholeLineDistance;
+			float x1 = wholeLineDistance;
 			PXLeft = 0;
 			PXRight = 0;
 			if ((x1 - PXLeft) != 0)
 			{
-				PXRight = (float)(XOYR.Width / (x1 - PXLeft));
+				PXRight = XOYR.Width / (x1 - PXLeft);
 			}
 
 			PXTop = (float)(XOYR.Height / (Math.Log(YMin) - Math.Log(YMax)));
@@ -679,7 +679,7 @@ namespace NumSection_Old
 			for (int i = 0; i < ListSelectValuePoints.Count; i++)
 			{
 				distance = (float)SectionGeometry.PointLengh(startLon, startlat, ((JWPoint)ListSelectValuePoints[i]).Lon, ((JWPoint)ListSelectValuePoints[i]).Lat);
-				PointF p1 = new PointF(distance, (float)((JWPoint)ListSelectValuePoints[i]).height);
+				PointF p1 = new PointF(distance, ((JWPoint)ListSelectValuePoints[i]).height);
 
 				PointF result_for_jwpoint = PointChange.LnPXYChange(p1, oriPoint_, PXLeft, YMin, PXRight, PXTop);
 				((JWPoint)ListSelectValuePoints[i]).X = result_for_jwpoint.X;
@@ -694,7 +694,7 @@ namespace NumSection_Old
 			for (int i = 0; i < ListValue.Count; i++)
 			{
 
-				PointF p = new PointF(0, (float)((LayerJWPoints)ListValue[i]).height);
+				PointF p = new PointF(0, ((LayerJWPoints)ListValue[i]).height);
 				PointF result = PointChange.LnPXYChange(p, oriPoint_, PXLeft, YMin, PXRight, PXTop);
 				float yjux = result.Y;
 

@@ -662,7 +662,7 @@ namespace NumSection_Old
             float kx = 0;
             if (hour - YMinValue != 0)
             {
-                kx = (float)(XOYR.Width / (hour - YMinValue));//x轴缩放倍数
+                kx = XOYR.Width / (hour - YMinValue);//x轴缩放倍数
             }
             float ky = (float)(XOYR.Height / (Math.Log(YMin) - Math.Log(YMax)));//y轴缩放倍数
             //图表的左下角坐标
@@ -671,7 +671,7 @@ namespace NumSection_Old
             for (int i = 0; i < ListSelectValuePoints.Count; i++)
             {
                 TimeSpan span1 = ((JWPoint)ListSelectValuePoints[i]).time - ((JWPoint)ListSelectValuePoints[0]).time;
-                PointF point = new PointF((float)(span1.TotalHours), (float)(((JWPoint)ListSelectValuePoints[i]).height));
+                PointF point = new PointF((float)(span1.TotalHours), ((JWPoint)ListSelectValuePoints[i]).height);
                 PointF pointTemp = PointChange.LnPXYChange(point, LeftBottom, YMinValue, YMin, kx, ky);
 
                 ((JWPoint)ListSelectValuePoints[i]).X = pointTemp.X;
@@ -680,7 +680,7 @@ namespace NumSection_Old
             Listyju = new ArrayList();
             for (int t = 0; t < yCount; t++)//求YJu
             {
-                PointF temp = new PointF(0, (float)((JWPoint)ListSelectValuePoints[t * xCount]).height);
+                PointF temp = new PointF(0, ((JWPoint)ListSelectValuePoints[t * xCount]).height);
                 PointF tempPoint = PointChange.LnPXYChange(temp,LeftBottom, YMinValue, YMin, kx, ky);
                 float yjuTemp = tempPoint.Y;
                 Listyju.Add(yjuTemp);
@@ -703,10 +703,10 @@ namespace NumSection_Old
 
             for (int h = 1; h < xCount; h++)//求XJu
             {
-                PointF temp = new PointF((float)((JWPoint)ListSelectValuePoints[h - 1]).hour, (float)((JWPoint)ListSelectValuePoints[h - 1]).height);
+                PointF temp = new PointF(((JWPoint)ListSelectValuePoints[h - 1]).hour, ((JWPoint)ListSelectValuePoints[h - 1]).height);
                 PointF tempPoint = PointChange.LnPXYChange(temp, LeftBottom, YMinValue, YMin, kx, ky);
 
-                PointF temp1 = new PointF((float)((JWPoint)ListSelectValuePoints[h]).hour, (float)((JWPoint)ListSelectValuePoints[h]).height);
+                PointF temp1 = new PointF(((JWPoint)ListSelectValuePoints[h]).hour, ((JWPoint)ListSelectValuePoints[h]).height);
                 PointF tempPoint1 = PointChange.LnPXYChange(temp1,LeftBottom, YMinValue, YMin, kx, ky);
 
                 

@@ -18,7 +18,7 @@ namespace NumSection_Old
 					JWPoint p=(JWPoint)ListData[i];
 					renvofen.micaps3.GlobalRes.DrawWind( pDC,new PointF(p.X,p.Y),
 						(float)Math.Sqrt(p.ValueU*p.ValueU+ p.ValueV*p.ValueV),
-						(float)(Math.Atan2((double)(p.ValueV) ,(double)(p.ValueU) ) *180.0 / Math.PI),  1.8f,sectionPen,0);//1.8f 为了使用以前的风的长度及箭头
+						(float)(Math.Atan2(p.ValueV, p.ValueU) *180.0 / Math.PI),  1.8f,sectionPen,0);//1.8f 为了使用以前的风的长度及箭头
 
 				}
 			}

@@ -381,13 +381,13 @@ namespace NumSection_Old
             PointF curPoint, curPointLeft, curPointRight;//当前坐标，左侧坐标，右侧坐标
             if (XMax - XMin != 0)
             {
-                kx = (float)(XOYR.Width / (XMax - XMin));
+                kx = XOYR.Width / (XMax - XMin);
             }
             // Vertical scale on log pressure: a height of 300 px spread over ln(1060) − ln(75) ≈
             // 2.65 gives about 113 px per log unit.
             ky = (float)(XOYR.Height / (Math.Log(YMin) - Math.Log(YMax)));
             PointF originPoint = new PointF(XOYR.X, XOYR.Y + XOYR.Height);//X坐标系原点
-            System.Drawing.Pen p = new Pen(System.Drawing.Color.Black, (float)1);
+            System.Drawing.Pen p = new Pen(System.Drawing.Color.Black, 1);
             for (int i = 0; i < PY.Length; i++)
             {
                 curPoint = new PointF(0, PY[i]);

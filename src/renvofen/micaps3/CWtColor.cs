@@ -134,7 +134,7 @@ namespace renvofen.micaps3
 
                     if (SumGrade > 1) xw = MaxColorLen / (double)(SumGrade - 1);
 
-                    sAColor.Add((Color)PointColor[0]);
+                    sAColor.Add(PointColor[0]);
 
                     for (int i = 1; i < SumGrade - 1; i++)
                     {
@@ -142,7 +142,7 @@ namespace renvofen.micaps3
                         int hh = GetHHOfDuan((int)(xw * i));
                         sAColor.Add(((CColorDuan)ColorDuan[iNoOfDuan]).GetColorFromW(hh));
                     }
-                    sAColor.Add((Color)PointColor[PointColor.Count - 1]);
+                    sAColor.Add(PointColor[PointColor.Count - 1]);
                     IsAColor = true;
                 }
                 #endregion

@@ -147,7 +147,7 @@ namespace renvofen.micaps3
 					else
 					{
 						numSectionTestFormat.pdis.TopLevel = false;
-						numSectionTestFormat.pdis.Parent = (Control)map.ViewWidget;
+						numSectionTestFormat.pdis.Parent = map.ViewWidget;
 						numSectionTestFormat.pdis.BringToFront();
 					}
 					numSectionTestFormat.pdis.disposePanel += new UIPanel(HandleMessageFromPanel);
@@ -183,7 +183,7 @@ namespace renvofen.micaps3
 					else
 					{
 						numSectionTestFormat.pdis.TopLevel = false;
-						numSectionTestFormat.pdis.Parent = (Control)map.ViewWidget;
+						numSectionTestFormat.pdis.Parent = map.ViewWidget;
 						numSectionTestFormat.pdis.BringToFront();
 					}
 					numSectionTestFormat.pdis.disposePanel += new UIPanel(HandleMessageFromPanel);
@@ -244,7 +244,7 @@ namespace renvofen.micaps3
 					else
 					{
 						numSectionTestFormat.tdis.TopLevel = false;
-						numSectionTestFormat.tdis.Parent = (Control)map.ViewWidget;
+						numSectionTestFormat.tdis.Parent = map.ViewWidget;
 						numSectionTestFormat.tdis.BringToFront();
 					}
 					numSectionTestFormat.tdis.disposePanel += new UIPanel(HandleMessageFromPanel);
@@ -284,7 +284,7 @@ namespace renvofen.micaps3
 					else
 					{
 						numSectionTestFormat.tdis.TopLevel = false;
-						numSectionTestFormat.tdis.Parent = (Control)map.ViewWidget;
+						numSectionTestFormat.tdis.Parent = map.ViewWidget;
 						numSectionTestFormat.tdis.BringToFront();
 					}
 					numSectionTestFormat.tdis.disposePanel += new UIPanel(HandleMessageFromPanel);
@@ -374,9 +374,9 @@ namespace renvofen.micaps3
 					int fcstHours = Convert.ToInt32(name.Substring(9, 3));
 					fcstminutes = fcstHours * 60;
 					fileTime = new DateTime(year, month, day);
-					fileTime = fileTime.AddHours((double)hour);
+					fileTime = fileTime.AddHours(hour);
 					basetime = fileTime;
-					fileTime = fileTime.AddHours((double)fcstHours);
+					fileTime = fileTime.AddHours(fcstHours);
 				}
 				catch (Exception)
 				{
@@ -390,7 +390,7 @@ namespace renvofen.micaps3
 			string folder = fullPathFile;
 			folder = folder.Substring(0, folder.LastIndexOfAny(new char[] { '\\', '/' }));
 			string[] files = System.IO.Directory.GetFiles(folder, "*.*");
-			Array.Sort<string>(files);
+			Array.Sort(files);
 			DateTime invalidTime = DateTime.MinValue;
 			int nearestIndex = 0;
 			double minInterval = TimeSpan.MaxValue.TotalMinutes;
@@ -419,13 +419,13 @@ namespace renvofen.micaps3
 		public override void ProcessMouseMove(int mouseId, int statusId, int KEYStatus, int x, int y)
 		{
 			float lon = 0f, lat = 0f;
-			map.RevScrTY((float)x, (float)y, ref lon, ref lat);
+			map.RevScrTY(x, y, ref lon, ref lat);
 		}
 
 		public override void ProcessMouseDown(int mouseId, int statusId, int KEYStatus, int x, int y)
 		{
 			float lon = 0f, lat = 0f;
-			map.RevScrTY((float)x, (float)y, ref lon, ref lat);
+			map.RevScrTY(x, y, ref lon, ref lat);
 			if (property.显示时间剖面)
 			{
 				if (numSectionTestFormat.tdis.Visible && !numSectionTestFormat.tdis.IsDisposed)
@@ -446,7 +446,7 @@ namespace renvofen.micaps3
 					return;
 				if (mouseId == 0)
 				{
-					map.RevScrTY((float)x, (float)y, ref lon, ref lat);
+					map.RevScrTY(x, y, ref lon, ref lat);
 					profileRoad[currentPntNum4Profile].X = lon;
 					profileRoad[currentPntNum4Profile].Y = lat;
 					currentPntNum4Profile++;
