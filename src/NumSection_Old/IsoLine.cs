@@ -170,7 +170,6 @@ namespace NumSection_Old
         {
             
 			anaLine=null;
-			ArrayList anaLineDouble=new ArrayList();
 			float* anaValue;
 			float[] anaValues=null;
 			int MaxLiLunNum=LineNum;
@@ -203,7 +202,6 @@ namespace NumSection_Old
 		private unsafe void isoLanalysisNew(System.Drawing.Graphics pDC,float[] grid1,float[] xju,float[] yju,int LineNum,float numMin,float numMax)
 		{
 			anaLine=null;
-			ArrayList anaLineDouble=new ArrayList();
 			float* anaValue;
 			float[] anaValues=null;
 			int MaxLiLunNum=LineNum;

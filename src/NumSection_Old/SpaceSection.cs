@@ -186,8 +186,6 @@ namespace NumSection_Old
 			float s_x, e_x;
 			s_x = startP.X;
 			e_x = endP.X;
-			float lonnum = lp.LonNum;
-			float latnum = lp.LatNum;
 			LonDistance = lp.LonDistance;
 			LatDistance = lp.LatDistance;
 
@@ -257,8 +255,6 @@ namespace NumSection_Old
 			float s_y, e_y;
 			s_y = startP.Y;
 			e_y = endP.Y;
-			float lonnum = lp.LonNum;
-			float latnum = lp.LatNum;
 			LonDistance = lp.LonDistance;
 			LatDistance = lp.LatDistance;
 
@@ -326,8 +322,6 @@ namespace NumSection_Old
 			float s_x, e_x;
 			s_x = startP.X;
 			e_x = endP.X;
-			float lonnum = lp.LonNum;
-			float latnum = lp.LatNum;
 			LonDistance = lp.LonDistance;
 			LatDistance = lp.LatDistance;
 
@@ -398,8 +392,6 @@ namespace NumSection_Old
 			float s_y, e_y;
 			s_y = startP.Y;
 			e_y = endP.Y;
-			float lonnum = lp.LonNum;
-			float latnum = lp.LatNum;
 			LonDistance = lp.LonDistance;
 			LatDistance = lp.LatDistance;
 
@@ -470,8 +462,6 @@ namespace NumSection_Old
 			float s_y, e_y;
 			s_y = startP.Y;
 			e_y = endP.Y;
-			float lonnum = lp.LonNum;
-			float latnum = lp.LatNum;
 			LonDistance = lp.LonDistance;
 			LatDistance = lp.LatDistance;
 
@@ -527,8 +517,6 @@ namespace NumSection_Old
 			float s_x, e_x;
 			s_x = startP.X;
 			e_x = endP.X;
-			float lonnum = lp.LonNum;
-			float latnum = lp.LatNum;
 			LonDistance = lp.LonDistance;
 			LatDistance = lp.LatDistance;
 

@@ -1214,7 +1214,6 @@ namespace NumSection_Old
                     int w = (cB.Width - 30) / (sum + 3);
                     Font drawFont = new System.Drawing.Font("Times new Roman", 9);
                     Int32 temf = 0;
-                    float stepnum = (maxV - minV) / ((float)sum + 3);
                     Brush br;
                     br = new SolidBrush(Color.Wheat);
                     bg.FillRectangle(br, new Rectangle(0, 0, cB.Width - 1, cB.Height - 1));

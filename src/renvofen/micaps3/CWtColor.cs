@@ -201,7 +201,6 @@ namespace renvofen.micaps3
 
         public Color GetColorFromW(int width)
         {
-            Color temp;
             if (width > MaxColorLen) return Color.White;
             double x = (double)width / MaxColorLen;
             TColor<int> tColor;
@@ -210,8 +209,7 @@ namespace renvofen.micaps3
             tColor.R = StartColor.R + (int)(x * tColorLen.R);
             tColor.G = StartColor.G + (int)(x * tColorLen.G);
             tColor.B = StartColor.B + (int)(x * tColorLen.B);
-            temp = Color.FromArgb(tColor.A,tColor.R,tColor.G,tColor.B);
-            return temp;
+            return Color.FromArgb(tColor.A,tColor.R,tColor.G,tColor.B);
         }
     }
 
@@ -240,14 +238,12 @@ namespace renvofen.micaps3
             char[] Split = { ',' };
             string[] strRGB;
             XmlDocument xDom;
-            XmlElement xe;
             XmlNode xn1;
             XmlNode xn;
 
             xDom = new XmlDocument();
             xDom.XmlResolver = null;
             xDom.Load(XMLFile);
-            xe = xDom.DocumentElement;
 
             for (xn1 = xDom.DocumentElement.FirstChild; xn1 != null; xn1 = xn1.NextSibling)
             {
