@@ -18,7 +18,6 @@ namespace NumSection_Old
 	{
 		public IsoLine()
 		{
-			state=true;
 			property =new NumSection_Old.Property();
 		}
 		[DllImport("micapsBaseA.dll")]
@@ -37,8 +36,6 @@ namespace NumSection_Old
 		private float[] anaLineL=null;
 		private float[] anaLine=null;
 		public Property property;
-		bool state;
-		private int totalStations;
 
 		public object GetPropertyInstance()
 		{

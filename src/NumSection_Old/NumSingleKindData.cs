@@ -12,7 +12,6 @@ namespace NumSection_Old
 		public NumSingleKindData()
 		{
 		}   
-		private string name;
 		public string FilePath
 		{
 			get{return sPathName;}

@@ -624,7 +624,7 @@ namespace NumSection_Old
         public string filenameChange(DateTime dt, string oldfilename)
         {
             int i = 0;
-            string fileDay, fileHour, fileMinute, fileYear, fileYear2, fileMonth, fileDate;
+            string fileDay, fileHour, fileMinute, fileYear, fileYear2, fileMonth;
             fileYear = dt.Year.ToString().Trim();
             fileYear2 = fileYear.Substring(2, 2);
             fileMonth = dt.Month.ToString().Trim();

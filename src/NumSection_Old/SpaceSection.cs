@@ -29,7 +29,6 @@ namespace NumSection_Old
 		private float MaxLat;
 		private float LonDistance;
 		private float LatDistance;
-		private bool flg;
 
 		#region 读数据文件
 		public void readFile(string WeatherSDataPathName, string singleFileName,float sStartLon, float sStartLat, float sEndLon, float sEndLat)

@@ -17,9 +17,6 @@ namespace NumSection_Old
         }
 
         #region 变量的定义
-        //最大距离
-        private const double MaxDistance = Double.PositiveInfinity;
-
         // 选出的剖面点数据
         public ArrayList ListSelectValuePoints = new ArrayList();
         private ArrayList ListHeightFloder = new ArrayList();
@@ -33,8 +30,6 @@ namespace NumSection_Old
         //层数
         private int yCount = 0;
         
-        //站点图在普通图中的坐标
-        private int wholeTimeDist;
         //选出的点的所有数值中的最小值
         public float numMin = Single.PositiveInfinity;
         //选出的点的所有数值中的最大值

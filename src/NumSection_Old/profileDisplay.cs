@@ -78,7 +78,6 @@ namespace NumSection_Old
         private bool setSEflg = false; //表示已经设置的需要的画剖面图的起始点和终止点
 
         private string fileName = "";
-        private int sum = 0;
         /// <summary>
         /// Plot area in picture-box pixels, recomputed by initRectangle from the current picture
         /// size.

@@ -286,8 +286,6 @@ namespace renvofen.micaps3
 
         }
 
-        private static CColorList TempColorList;
-
 
         /// <summary>
         /// 按序号查找颜色列表
