@@ -998,14 +998,14 @@ namespace NumSection_Old
             {
                 MessageBox.Show("空间剖面的配置文件不存在，无法初始化系统");
             }
-            // The colour XML is loaded even when the ini failed, though getColorList then skips it
-            // because sProperty is non-null.
+            // The colour XML is loaded even when the ini failed: getColorList needs only sProperty
+            // to exist.
             getColorList();
         }
 
         /// <summary>
-        /// Stores the pixel-space endpoints used by prepareData, and turns on the selection check
-        /// in drawUpProfile.
+        /// Stores the lon/lat endpoints used by prepareData, and turns on the selection check in
+        /// drawUpProfile.
         /// </summary>
         public void setSE(PointF start, PointF end)
         {
