@@ -450,7 +450,7 @@ namespace renvofen.micaps3
 					profileRoad[currentPntNum4Profile].X = lon;
 					profileRoad[currentPntNum4Profile].Y = lat;
 					currentPntNum4Profile++;
-					if (currentPntNum4Profile == 20)
+					if (currentPntNum4Profile == profileRoad.Length)
 					{
 						drawProfile();
 						currentPntNum4Profile = 0;
